@@ -110,6 +110,7 @@ namespace Framework.UIComponent
             if (iUC != null)
             {
                 iUC.SetTransparency = true;
+                e.Control.BackColor = Color.Transparent;
             }
         }
 

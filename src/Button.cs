@@ -359,6 +359,7 @@ namespace Framework.UIComponent
             bottomRight = null;
             calcRegion();
             Invalidate();
+            base.OnSizeChanged(e);
         }
 
         private bool scaled = false;
@@ -820,7 +821,7 @@ namespace Framework.UIComponent
 
         protected void AutoCalculateSize()
         {
-            if (!autoResize)
+            if (!autoResize || isImageButton)
                 return;
             TextFormatFlags flag = TextFormatFlags.ExpandTabs |
                 TextFormatFlags.HorizontalCenter |

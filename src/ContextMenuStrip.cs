@@ -252,6 +252,23 @@ namespace Framework.UIComponent
                 placeHolder.BackColor = Color.Transparent;
                 placeHolder.Size = new Size(minimumItemWidth, 30);
                 contextMenuStrip = ctxmenustrip;
+                contextMenuStrip.Opening += new CancelEventHandler(ContextMenuStrip_Opening);
+            }
+
+            /// <summary>
+            /// Some runtimes (Mono) never hand a custom renderer its strip and items; they are
+            /// handed over here before the first show instead.
+            /// </summary>
+            private void ContextMenuStrip_Opening(object sender, CancelEventArgs e)
+            {
+                if (toolStrip == null)
+                {
+                    Initialize(contextMenuStrip);
+                    foreach (ToolStripItem item in contextMenuStrip.Items)
+                    {
+                        InitializeItem(item);
+                    }
+                }
             }
 
             protected override void Initialize(ToolStrip toolStripP)
@@ -439,6 +456,7 @@ namespace Framework.UIComponent
                     try
                     {
                         rect = e.AffectedBounds;
+                        e.Graphics.FillRectangle(colorBrush, rect);
                     }
                     catch (System.Runtime.InteropServices.ExternalException e1) { }
                 }

@@ -77,7 +77,7 @@ namespace Framework.UIComponent
             {
                 if (enabledTextColor == Color.Empty)
                 {
-                    enabledTextColor = Common.SkinStyle == Framework.Utility.Common.SkinEnum.Consumer ? Common.consumerEnabledTextColor : Common.commercialEnabledTextColor;
+                    enabledTextColor = Common.SkinStyle == Common.SkinEnum.Consumer ? Common.consumerEnabledTextColor : Common.commercialEnabledTextColor;
                 }
                 return enabledTextColor;
             }
@@ -245,6 +245,7 @@ namespace Framework.UIComponent
         }
 
         private bool sizable = false;
+        private Size sizableSize = Size.Empty;
         /// <summary>
         /// RecalculateSize resizes the control only when both AutoSize and this are true.
         /// </summary>
@@ -583,8 +584,20 @@ namespace Framework.UIComponent
                 }
 
                 virtualSize.Width += (imageSize.Width + imageGap) * imageCount;
+                sizableSize = virtualSize;
                 Size = virtualSize;
             }
+        }
+
+        /// <summary>
+        /// While Sizable, AutoSize keeps the size RecalculateSize worked out, not the plain text
+        /// size.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            if (Sizable && sizableSize != Size.Empty)
+                return sizableSize;
+            return base.GetPreferredSize(proposedSize);
         }
         #endregion
 
@@ -708,7 +721,7 @@ namespace Framework.UIComponent
                     else
                         brush = new SolidBrush(Enabled ? ForeColor : Common.commonDisabledTextColor);
 
-                    if (Common.SkinStyle == Framework.Utility.Common.SkinEnum.Consumer)
+                    if (Common.SkinStyle == Common.SkinEnum.Consumer)
                         brush = new SolidBrush(Enabled ? Common.consumerEnabledTextColor : Common.commonDisabledTextColor);
                     else
                         brush = new SolidBrush(Enabled ? Common.commercialEnabledTextColor : Common.commonDisabledTextColor);

@@ -547,6 +547,9 @@ namespace Framework.UIComponent
 		{
 			if (t == null)
 				return;
+			// The selected page is hidden while its index still points at it.
+			if (selectedIndex >= 0)
+				TabPages[selectedIndex].Visible = false;
 			TabPages.Remove(t);
 			updateTab();
 			// After a removal the first tab is always selected, whichever one was removed.

@@ -3,6 +3,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Framework.Utility;
+using TransparentLabel = Framework.UIComponent.Label;
 
 /**
  * SlideMenu/MenuTYPE4: «img.png»
