@@ -18,6 +18,14 @@ namespace Framework.UIComponent.Tests
             }
         }
 
+        private static DialogTemplate ShowTemplate()
+        {
+            DialogTemplate dialog = new DialogTemplate();
+            dialog.Show();
+            Application.DoEvents();
+            return dialog;
+        }
+
         [Fact]
         public void StaysWhereItIsPutAndClosesAtSessionEnd()
         {
@@ -41,9 +49,7 @@ namespace Framework.UIComponent.Tests
         [Fact]
         public void TemplateLaysItsButtonsOutFromTheBottomRightCorner()
         {
-            DialogTemplate dialog = new DialogTemplate();
-            dialog.Show();
-            Application.DoEvents();
+            DialogTemplate dialog = ShowTemplate();
             Button left = (Button)Field(dialog, "leftButton");
             Button right = (Button)Field(dialog, "rightButton");
             Button extended = (Button)Field(dialog, "extendedButton");
@@ -69,9 +75,7 @@ namespace Framework.UIComponent.Tests
         [Fact]
         public void TemplateButtonsNeedHandlersExceptTheExtendedOne()
         {
-            DialogTemplate dialog = new DialogTemplate();
-            dialog.Show();
-            Application.DoEvents();
+            DialogTemplate dialog = ShowTemplate();
             Button left = (Button)Field(dialog, "leftButton");
             Button right = (Button)Field(dialog, "rightButton");
             Button extended = (Button)Field(dialog, "extendedButton");

@@ -7,17 +7,6 @@ namespace Framework.UIComponent.Tests
 {
     public class MenuTests : ControlTest
     {
-        private static Bitmap PaintForm(Form form)
-        {
-            Bitmap bmp = new Bitmap(form.Width, form.Height);
-            using (Graphics g = Graphics.FromImage(bmp))
-            {
-                g.Clear(form.BackColor);
-                Call(form, "OnPaint", new PaintEventArgs(g, new Rectangle(Point.Empty, form.Size)));
-            }
-            return bmp;
-        }
-
         [Fact]
         public void BaseMenuShowsAndHidesWithItsTitleHeaderAndInnerPanel()
         {
@@ -30,7 +19,7 @@ namespace Framework.UIComponent.Tests
             // Without desktop composition the menu is opaque.
             Assert.Equal(1.0, menu.Opacity);
 
-            Bitmap bmp = PaintForm(menu);
+            Bitmap bmp = Paint(menu);
             Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(5, 33).ToArgb());
             Assert.Equal(menu.BackColor.ToArgb(), bmp.GetPixel(5, 40).ToArgb());
             Color inner = bmp.GetPixel(20, 70);
@@ -48,7 +37,7 @@ namespace Framework.UIComponent.Tests
             menu.HideMenu();
             Assert.False(menu.Visible);
             menu.ShowMenu(1u, BaseMenu.InsideLayout.None);
-            Assert.Equal(menu.BackColor.ToArgb(), PaintForm(menu).GetPixel(20, 70).ToArgb());
+            Assert.Equal(menu.BackColor.ToArgb(), Paint(menu).GetPixel(20, 70).ToArgb());
             menu.Close();
         }
 
