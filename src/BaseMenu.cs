@@ -143,20 +143,22 @@ namespace Framework.UIComponent
             base.OnPaint(pe);
             Color borderColor = Color.FromArgb(182, 226, 226, 226);
             Graphics g = pe.Graphics;
+            Pen borderPen = new Pen(borderColor);
             // Edge 1 leaves the top border open and the other edges leave the bottom open. The
             // open side faces the docking edge.
             if (dockEdge == 1u)
             {
-                g.DrawLine(new Pen(borderColor), 0, 0, 0, this.Height - 1);// | LEFT |
-                g.DrawLine(new Pen(borderColor), 0, this.Height - 1, this.Width - 1, this.Height - 1);   // bottom
-                g.DrawLine(new Pen(borderColor), this.Width - 1, this.Height - 1, this.Width - 1, 0);// | RIGHT | 
+                g.DrawLine(borderPen, 0, 0, 0, this.Height - 1);// | LEFT |
+                g.DrawLine(borderPen, 0, this.Height - 1, this.Width - 1, this.Height - 1);   // bottom
+                g.DrawLine(borderPen, this.Width - 1, this.Height - 1, this.Width - 1, 0);// | RIGHT | 
             }
             else // (dockEdge == RIGHT || LEFT)
             {
-                g.DrawLine(new Pen(borderColor), 0, 0, 0, this.Height - 1);// | LEFT |
-                g.DrawLine(new Pen(borderColor), 0, 0, this.Width - 1, 0);                      // top
-                g.DrawLine(new Pen(borderColor), this.Width - 1, this.Height - 1, this.Width - 1, 0);// | RIGHT |
+                g.DrawLine(borderPen, 0, 0, 0, this.Height - 1);// | LEFT |
+                g.DrawLine(borderPen, 0, 0, this.Width - 1, 0);                      // top
+                g.DrawLine(borderPen, this.Width - 1, this.Height - 1, this.Width - 1, 0);// | RIGHT |
             }
+            borderPen.Dispose();
 
             //draw Menu Backgroxund
             if (drawInnerBG)
@@ -168,7 +170,8 @@ namespace Framework.UIComponent
                 // Height 300, Y 60 and a 35 px reduction give 300 - 9 - 60 - 35 = 196.
                 this.innerBorderRect.Height = this.Height - 9 - innerBorderRect.Y - innerBorderReducedHeight;
                 this.innerBorderRect.Location = innerBorderPosition;
-                g.FillRectangle(new SolidBrush(menuInnerBackColor), innerBorderRect);
+                using (SolidBrush innerBrush = new SolidBrush(menuInnerBackColor))
+                    g.FillRectangle(innerBrush, innerBorderRect);
             }
 
             Rectangle headerBounds;
@@ -184,12 +187,12 @@ namespace Framework.UIComponent
             
             // The header is filled after the inner panel so it covers any overlap. Its height
             // follows the DPI setting.
-            g.FillRectangle(new SolidBrush(Color.Black), headerBounds);
+            g.FillRectangle(Brushes.Black, headerBounds);
 
             if (appName != null)
             {
                 // The title is drawn at a fixed y of 8, with a 2.5 px nudge to the right.
-                g.DrawString(appName, this.Font, new SolidBrush(Color.White), new PointF(appNamePos + 2.5f, 8));
+                g.DrawString(appName, this.Font, Brushes.White, new PointF(appNamePos + 2.5f, 8));
 
             }
 
@@ -197,10 +200,12 @@ namespace Framework.UIComponent
 
         protected SizeF measureString(String t)
         {
-            Graphics g = this.CreateGraphics();
-            StringFormat f = new StringFormat();
-            f.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
-            return g.MeasureString(t, this.Font, 500, f);
+            using (Graphics g = this.CreateGraphics())
+            using (StringFormat f = new StringFormat())
+            {
+                f.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+                return g.MeasureString(t, this.Font, 500, f);
+            }
         }
 
         public virtual void ShowMenu(uint edge, InsideLayout insideLayout)

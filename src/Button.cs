@@ -89,6 +89,8 @@ namespace Framework.UIComponent
 
                 if (faceNormal != null)
                 {
+                    foreach (Bitmap slice in faceNormal)
+                        if (slice != null) slice.Dispose();
                     if (Common.SkinStyle == Common.SkinEnum.Consumer)
                     {
                         faceNormal[(int)ButtonFaceSections.Left] = Utility.Drawing.preRender(Framework.UIComponent.ButtonRes.Button_NL);
@@ -115,6 +117,8 @@ namespace Framework.UIComponent
 
                 if (faceDisabled != null)
                 {
+                    foreach (Bitmap slice in faceDisabled)
+                        if (slice != null) slice.Dispose();
                     if (Common.SkinStyle == Common.SkinEnum.Consumer)
                     {
                         faceDisabled[(int)ButtonFaceSections.Left] = Utility.Drawing.preRender(Framework.UIComponent.ButtonRes.Button_DL);
@@ -141,6 +145,8 @@ namespace Framework.UIComponent
 
                 if (faceHover != null)
                 {
+                    foreach (Bitmap slice in faceHover)
+                        if (slice != null) slice.Dispose();
                     if (Common.SkinStyle == Common.SkinEnum.Consumer)
                     {
                         faceHover[(int)ButtonFaceSections.Left] = Utility.Drawing.preRender(Framework.UIComponent.ButtonRes.Button_HL);
@@ -166,6 +172,8 @@ namespace Framework.UIComponent
 
                 if (faceFocused != null)
                 {
+                    foreach (Bitmap slice in faceFocused)
+                        if (slice != null) slice.Dispose();
                     if (Common.SkinStyle == Common.SkinEnum.Consumer)
                     {
                         faceFocused[(int)ButtonFaceSections.Left] = Utility.Drawing.preRender(Framework.UIComponent.ButtonRes.Button_FL);
@@ -192,6 +200,8 @@ namespace Framework.UIComponent
 
                 if (facePressed != null)
                 {
+                    foreach (Bitmap slice in facePressed)
+                        if (slice != null) slice.Dispose();
                     if (Common.SkinStyle == Common.SkinEnum.Consumer)
                     {
                         facePressed[(int)ButtonFaceSections.Left] = Utility.Drawing.preRender(Framework.UIComponent.ButtonRes.Button_PL);
@@ -353,6 +363,13 @@ namespace Framework.UIComponent
         /// </summary>
         protected override void OnSizeChanged(EventArgs e)
         {
+            if (topLeft != null)
+            {
+                topLeft.Dispose();
+                topRight.Dispose();
+                bottomLeft.Dispose();
+                bottomRight.Dispose();
+            }
             topLeft = null;
             topRight = null;
             bottomLeft = null;
@@ -703,7 +720,8 @@ namespace Framework.UIComponent
             {
                 // The dark fill covers the translucent parent behind the clipped corners before
                 // the face is drawn.
-                g.FillRectangle(new SolidBrush(Color.FromArgb(39, 39, 39)), this.ClientRectangle);
+                using (Brush b = new SolidBrush(Color.FromArgb(39, 39, 39)))
+                    g.FillRectangle(b, this.ClientRectangle);
             }
 
             /* Draw button face */
@@ -743,9 +761,7 @@ namespace Framework.UIComponent
                     bgRect.Offset(positionOffset);
                 }
                 Color textColor = Enabled ? ForeColor : disabledTextColor;
-                // Text is drawn into rectText, which calcTextRect updates only on text changes,
-                // not into bgRect.
-                TextRenderer.DrawText(g, Text, Font, rectText, textColor, flag);
+                TextRenderer.DrawText(g, Text, Font, bgRect, textColor, flag);
 
                 // Draw buttons for icons/etc..
                 Bitmap icon = iconList[0];
@@ -791,18 +807,22 @@ namespace Framework.UIComponent
                 // The y value centres the measured height within Height minus 2, leaving room for
                 // the bottom shadow.
                 g.DrawString(Text, Font, SolidColorBrush, new Point(Width / 2, (int)((Height - 2 - measureString(Text).Height) / 2)), sFormat);
+                SolidColorBrush.Dispose();
+                sFormat.Dispose();
             }
         }
 
         protected SizeF measureString(string t)
         {
             // Each call creates a Graphics object, so this runs on every paint that has no icons.
-            Graphics g = this.CreateGraphics();
-            System.Drawing.StringFormat sFormat = new StringFormat();
-            sFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
-            // The 500 px width limit means longer text wraps when measured, which affects only the
-            // height used for centring.
-            return g.MeasureString(t, Font, 500, sFormat);
+            using (Graphics g = this.CreateGraphics())
+            using (System.Drawing.StringFormat sFormat = new StringFormat())
+            {
+                sFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+                // The 500 px width limit means longer text wraps when measured, which affects only
+                // the height used for centring.
+                return g.MeasureString(t, Font, 500, sFormat);
+            }
         }
         #endregion
 

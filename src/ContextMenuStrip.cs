@@ -339,8 +339,7 @@ namespace Framework.UIComponent
             }
 
             /// <summary>
-            /// Restores the normal background, which OnRenderMenuItemBackground uses as the fill
-            /// colour.
+            /// Restores the normal background colour.
             /// </summary>
             private void MenuItem_MouseLeave(object sender, EventArgs e)
             {
@@ -353,8 +352,8 @@ namespace Framework.UIComponent
             }
 
             /// <summary>
-            /// The hover colour is stored in BackColor, and OnRenderMenuItemBackground paints the
-            /// selected item with it.
+            /// The hover colour is stored in BackColor; OnRenderMenuItemBackground paints the
+            /// selected item, chosen by mouse or keys, in the same colour.
             /// </summary>
             private void MenuItem_MouseEnter(object sender, EventArgs e)
             {
@@ -416,14 +415,16 @@ namespace Framework.UIComponent
             /// </summary>
             private void DrawBorder(Graphics g, Rectangle rectP)
             {
-                g.DrawRectangle(new Pen(System.Drawing.Color.FromArgb(0, 0, 0)), rectP.X, rectP.Y, rectP.Width - 1, rectP.Height - 1);
+                g.DrawRectangle(Pens.Black, rectP.X, rectP.Y, rectP.Width - 1, rectP.Height - 1);
                 if (Common.SkinStyle == Common.SkinEnum.Consumer)
                 {
-                    g.DrawRectangle(new Pen(System.Drawing.Color.FromArgb(80, 147, 31)), rectP.X + 1, rectP.Y + 1, rectP.Width - 3, rectP.Height - 3);
+                    using (Pen pen = new Pen(System.Drawing.Color.FromArgb(80, 147, 31)))
+                        g.DrawRectangle(pen, rectP.X + 1, rectP.Y + 1, rectP.Width - 3, rectP.Height - 3);
                 }
                 else
                 {
-                    g.DrawRectangle(new Pen(System.Drawing.Color.FromArgb(15, 122, 153)), rectP.X + 1, rectP.Y + 1, rectP.Width - 3, rectP.Height - 3);
+                    using (Pen pen = new Pen(System.Drawing.Color.FromArgb(15, 122, 153)))
+                        g.DrawRectangle(pen, rectP.X + 1, rectP.Y + 1, rectP.Width - 3, rectP.Height - 3);
                 }
             }
 
@@ -504,7 +505,7 @@ namespace Framework.UIComponent
                     e.Item.ContentRectangle.Height - 1);
                 if (e.Item.Selected && e.Item.Enabled)
                 {
-                    using (Brush colorBrush = new SolidBrush(e.Item.BackColor))
+                    using (Brush colorBrush = new SolidBrush(hoveredItemBGColor))
                     {
                         try
                         {
@@ -561,6 +562,7 @@ namespace Framework.UIComponent
                 e.TextFont = new Font("Segoe UI", 9, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
 
                 base.OnRenderItemText(e);
+                e.TextFont.Dispose();
             }
 
             protected override void OnRenderSeparator(ToolStripSeparatorRenderEventArgs e)
@@ -570,8 +572,8 @@ namespace Framework.UIComponent
                     Graphics g = e.Graphics;
                     // Black line with a white line 1 pixel below it, drawn from x = 6 to 15 pixels
                     // short of the strip width.
-                    g.DrawLine(new Pen(System.Drawing.Color.Black), 6, e.Item.Height / 2, toolStrip.Width - 15, e.Item.Height / 2);
-                    g.DrawLine(new Pen(System.Drawing.Color.White), 6, e.Item.Height / 2 + 1, toolStrip.Width - 15, e.Item.Height / 2 + 1);
+                    g.DrawLine(Pens.Black, 6, e.Item.Height / 2, toolStrip.Width - 15, e.Item.Height / 2);
+                    g.DrawLine(Pens.White, 6, e.Item.Height / 2 + 1, toolStrip.Width - 15, e.Item.Height / 2 + 1);
                 }
                 catch (System.Runtime.InteropServices.ExternalException e1) { }
             }

@@ -82,10 +82,12 @@ namespace Framework.UIComponent
                     m.Result = (IntPtr)1;
                     break;
 
-                // Closes the form when the session ends; base.WndProc still runs afterwards.
+                // Closes the form when the session ends (a non-zero WParam); base.WndProc still
+                // runs afterwards.
                 case 0x00000016: //! Window System Close
                     m.Result = (IntPtr)0;
-                    Close();
+                    if (m.WParam != IntPtr.Zero)
+                        Close();
                     break;
 
                 default:

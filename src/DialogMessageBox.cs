@@ -260,7 +260,7 @@ namespace Framework.UIComponent
 					lstButton.Add(m_btn2);
 					lstButton.Add(m_btn1);
 					this.AcceptButton = m_btn1;
-					this.CancelButton = m_btn2;
+					this.CancelButton = m_btn3;
 					m_btn1.DialogResult = DialogResult.Yes;
 					m_btn2.DialogResult = DialogResult.No;
 					m_btn3.DialogResult = DialogResult.Cancel;
@@ -428,6 +428,7 @@ namespace Framework.UIComponent
 						format);
           Console.WriteLine("{0}, is bold {1}", this.Font, this.Font.Bold);
 					brush.Dispose();
+					format.Dispose();
 					paint.TextRenderingHint = render;
 				}
 			}

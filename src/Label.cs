@@ -122,14 +122,15 @@ namespace Framework.UIComponent
             {
                 return firstImage;
             }
-            // A null value takes one from ImageCount, and the clamp stops it below 0. A non-null
+            // A null value takes one from ImageCount if an image was set. A non-null
             // value sets the count to exactly 1, even if a second or third image is present.
             set
             {
                 if (value == null)
                 {
+                    if (firstImage != null)
+                        ImageCount -= 1;
                     firstImage = base.Image = null;
-                    ImageCount -= 1;
                 }
                 else
                 {
@@ -154,8 +155,9 @@ namespace Framework.UIComponent
             {
                 if (value == null)
                 {
+                    if (secondImage != null)
+                        ImageCount -= 1;
                     secondImage = null;
-                    ImageCount -= 1;
                 }
                 else
                 {
@@ -177,8 +179,9 @@ namespace Framework.UIComponent
             {
                 if (value == null)
                 {
+                    if (thirdImage != null)
+                        ImageCount -= 1;
                     thirdImage = null;
-                    ImageCount -= 1;
                 }
                 else
                 {
@@ -326,7 +329,7 @@ namespace Framework.UIComponent
             get
             {
                 if (tooltip == null)
-                    tooltip = new ToolTip();
+                    tooltip = new ToolTip(components);
                 return tooltip;
             }
         }
@@ -362,7 +365,7 @@ namespace Framework.UIComponent
             ForeColor = Enabled ? EnabledTextColor : Common.commonDisabledTextColor;
             TextAlign = ContentAlignment.MiddleLeft;
 
-            tooltipTimer = new System.Windows.Forms.Timer();
+            tooltipTimer = new System.Windows.Forms.Timer(components);
             // The tooltip appears after the mouse has rested on the label for 2 seconds.
             tooltipTimer.Interval = 2000;
             tooltipTimer.Tick += new EventHandler(tooltipTimer_Tick);
@@ -390,7 +393,7 @@ namespace Framework.UIComponent
 
             Text = text;
 
-            tooltipTimer = new System.Windows.Forms.Timer();
+            tooltipTimer = new System.Windows.Forms.Timer(components);
             tooltipTimer.Interval = 2000;
             tooltipTimer.Tick += new EventHandler(tooltipTimer_Tick);
 
@@ -418,7 +421,7 @@ namespace Framework.UIComponent
             Image = image;
             Text = text;
 
-            tooltipTimer = new System.Windows.Forms.Timer();
+            tooltipTimer = new System.Windows.Forms.Timer(components);
             tooltipTimer.Interval = 2000;
             tooltipTimer.Tick += new EventHandler(tooltipTimer_Tick);
 
@@ -448,7 +451,7 @@ namespace Framework.UIComponent
             SecondImage = image2;
             Text = text;
 
-            tooltipTimer = new System.Windows.Forms.Timer();
+            tooltipTimer = new System.Windows.Forms.Timer(components);
             tooltipTimer.Interval = 2000;
             tooltipTimer.Tick += new EventHandler(tooltipTimer_Tick);
 
@@ -479,7 +482,7 @@ namespace Framework.UIComponent
             ThirdImage = image3;
             Text = text;
 
-            tooltipTimer = new System.Windows.Forms.Timer();
+            tooltipTimer = new System.Windows.Forms.Timer(components);
             tooltipTimer.Interval = 2000;
             tooltipTimer.Tick += new EventHandler(tooltipTimer_Tick);
 
@@ -554,9 +557,9 @@ namespace Framework.UIComponent
             Tooltip.SetToolTip(this, Text);
         }
         /// <summary>
-        /// The width is textStartPos + measured text width + 1 + 19 per image. The height takes the
-        /// measured text height. Nothing happens unless AutoSize and Sizable are true and Text is
-        /// non-empty.
+        /// The width is textStartPos + measured text width + 1, and 19 per image above Level0. The
+        /// height takes the measured text height. Nothing happens unless AutoSize and Sizable are
+        /// true and Text is non-empty.
         /// </summary>
         public void RecalculateSize()
         {
@@ -583,7 +586,9 @@ namespace Framework.UIComponent
                         g.Dispose();
                 }
 
-                virtualSize.Width += (imageSize.Width + imageGap) * imageCount;
+                // At Level0 textStartPos already counts the images.
+                if (textAlignmentLevel != AlignmentLevel.Level0)
+                    virtualSize.Width += (imageSize.Width + imageGap) * imageCount;
                 sizableSize = virtualSize;
                 Size = virtualSize;
             }
@@ -603,9 +608,9 @@ namespace Framework.UIComponent
 
         #region Private Methods
         /// <summary>
-        /// Updates the shared stringFormat in place and recomputes top for some alignments. Cases
-        /// with no statements leave the settings from earlier calls untouched. OnPaint calls this
-        /// before every draw, so ClientRectangle changes are picked up.
+        /// Updates the shared stringFormat in place and recomputes top, the icons' offset, for the
+        /// alignment. OnPaint calls this before every draw, so ClientRectangle changes are picked
+        /// up.
         /// </summary>
         private void CalculateTextRect()
         {
@@ -617,6 +622,7 @@ namespace Framework.UIComponent
             switch (TextAlign)
             {
                 case ContentAlignment.BottomCenter:
+                    stringFormat.Alignment = StringAlignment.Center;
                     stringFormat.LineAlignment = StringAlignment.Far;
                     // Icons sit at the bottom only when the control is taller than 16 px.
                     // Otherwise top keeps its earlier value.
@@ -624,20 +630,41 @@ namespace Framework.UIComponent
                         top = ClientRectangle.Height - imageSize.Height;
                     break;
                 case ContentAlignment.MiddleCenter:
+                    stringFormat.Alignment = StringAlignment.Center;
+                    stringFormat.LineAlignment = StringAlignment.Center;
+                    if (ClientRectangle.Height > imageSize.Height)
+                        top = (ClientRectangle.Height - imageSize.Height) / 2;
                     break;
                 case ContentAlignment.TopCenter:
                     stringFormat.Alignment = StringAlignment.Center;
+                    stringFormat.LineAlignment = StringAlignment.Near;
+                    top = ClientRectangle.Top;
                     break;
                 case ContentAlignment.BottomLeft:
+                    stringFormat.Alignment = StringAlignment.Near;
+                    stringFormat.LineAlignment = StringAlignment.Far;
+                    if (ClientRectangle.Height > imageSize.Height)
+                        top = ClientRectangle.Height - imageSize.Height;
                     break;
                 case ContentAlignment.MiddleLeft:
+                    stringFormat.Alignment = StringAlignment.Near;
+                    stringFormat.LineAlignment = StringAlignment.Center;
+                    if (ClientRectangle.Height > imageSize.Height)
+                        top = (ClientRectangle.Height - imageSize.Height) / 2;
                     break;
                 case ContentAlignment.TopLeft:
                     stringFormat.Alignment = StringAlignment.Near;
+                    stringFormat.LineAlignment = StringAlignment.Near;
+                    top = ClientRectangle.Top;
                     break;
                 case ContentAlignment.BottomRight:
+                    stringFormat.Alignment = StringAlignment.Far;
+                    stringFormat.LineAlignment = StringAlignment.Far;
+                    if (ClientRectangle.Height > imageSize.Height)
+                        top = ClientRectangle.Height - imageSize.Height;
                     break;
                 case ContentAlignment.MiddleRight:
+                    stringFormat.Alignment = StringAlignment.Far;
                     stringFormat.LineAlignment = StringAlignment.Center;
                     if (ClientRectangle.Height > imageSize.Height)
                         top = (ClientRectangle.Height - imageSize.Height) / 2;
@@ -672,6 +699,7 @@ namespace Framework.UIComponent
                 {
 
                 }
+                tb.Dispose();
             }
             else
             {
@@ -682,7 +710,7 @@ namespace Framework.UIComponent
                     if (this.BackColor == Color.Transparent)
                     {
                         // A Transparent BackColor is painted with the parent's colour. Without a
-                        // parent, brush stays null here.
+                        // parent, brush stays null here and nothing is filled.
                         if (Parent != null)
                             brush = new SolidBrush(this.Parent.BackColor);
                     }
@@ -692,7 +720,8 @@ namespace Framework.UIComponent
                     }
                     try
                     {
-                        g.FillRectangle(brush, pe.ClipRectangle);
+                        if (brush != null)
+                            g.FillRectangle(brush, pe.ClipRectangle);
                     }
                     catch (ExternalException)
                     {
@@ -709,9 +738,10 @@ namespace Framework.UIComponent
             if (thirdImage != null)
                 g.DrawImage(thirdImage, thirdImageStartPos, top, imageSize.Width, imageSize.Height);
             // The text brush depends on the parent: a BaseMenu parent gets white text, any other
-            // parent gets the skin's enabled or disabled colour. With no parent, brush is still
-            // the background brush from above.
-            if (Parent != null)
+            // parent gets ForeColor, or the skin's colour while ForeColor is a skin's default, and
+            // the disabled colour. With no parent, the background brush from above is kept; with
+            // neither, the text takes ForeColor.
+            if (Parent != null || brush == null)
             {
                 BaseMenu items = Parent as BaseMenu;
                 if (items == null)
@@ -721,18 +751,23 @@ namespace Framework.UIComponent
                     else
                         brush = new SolidBrush(Enabled ? ForeColor : Common.commonDisabledTextColor);
 
-                    if (Common.SkinStyle == Common.SkinEnum.Consumer)
-                        brush = new SolidBrush(Enabled ? Common.consumerEnabledTextColor : Common.commonDisabledTextColor);
-                    else
-                        brush = new SolidBrush(Enabled ? Common.commercialEnabledTextColor : Common.commonDisabledTextColor);
+                    if (ForeColor == Common.consumerEnabledTextColor || ForeColor == Common.commercialEnabledTextColor)
+                    {
+                        if (Common.SkinStyle == Common.SkinEnum.Consumer)
+                            brush.Color = Enabled ? Common.consumerEnabledTextColor : Common.commonDisabledTextColor;
+                        else
+                            brush.Color = Enabled ? Common.commercialEnabledTextColor : Common.commonDisabledTextColor;
+                    }
                 }
                 else
                 {
+                    if (brush != null)
+                        brush.Dispose();
                     brush = new SolidBrush(Color.White);
                 }
             }
-            // The text box starts after the icons or indent but keeps the full client width.
-            textRectF = new RectangleF(textStartPos, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height);
+            // The text box starts after the icons or indent and ends at the right edge.
+            textRectF = new RectangleF(textStartPos, ClientRectangle.Top, ClientRectangle.Width - textStartPos, ClientRectangle.Height);
             g.DrawString(this.Text, this.Font, brush, textRectF, stringFormat);
 
             // The line runs from the end of the measured text to the right edge, 2 px thick and 4

@@ -363,7 +363,8 @@ namespace Framework.UIComponent
 							
 					// Repaints immediately through a new Graphics rather than waiting for an
 					// invalidate.
-					OnPaint(new PaintEventArgs(CreateGraphics(), ClientRectangle));
+					using (Graphics g = CreateGraphics())
+						OnPaint(new PaintEventArgs(g, ClientRectangle));
 				}
 			}
 		}
@@ -427,10 +428,12 @@ namespace Framework.UIComponent
 		protected int heigthOfTab = TabNormalM.Height;
 		protected SizeF measureString(string t)
 		{
-			Graphics g = CreateGraphics();
-			StringFormat format = new StringFormat();
-			format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
-			return g.MeasureString(t, Font,500, format);
+			using (Graphics g = CreateGraphics())
+			using (StringFormat format = new StringFormat())
+			{
+				format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+				return g.MeasureString(t, Font,500, format);
+			}
 		}
 		/// <summary>
 		/// Updates all tabs in the MainTab control.
@@ -575,7 +578,7 @@ namespace Framework.UIComponent
 			TabPages.Add(t);
 			// Pages sit below the tab strip with a 1-pixel border on each side. For a 400x300
 			// control with 30-pixel tabs, a page is at (1, 31) sized 398x268.
-			t.Location = new Point(1, minHeightOfTab + 1);
+			t.Location = new Point(1, HeightOfTab + 1);
 			t.Size = new Size(Width - 2, (Height - t.Location.Y) - 1);
 			t.BackColor = Common.commonBackColor;
 			t.Enabled = true;
@@ -643,6 +646,9 @@ namespace Framework.UIComponent
             g.FillRectangle(tr, rect);
 
             tr.Dispose();
+            imgr.Dispose();
+            br.Dispose();
+            img.Dispose();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -671,7 +677,8 @@ namespace Framework.UIComponent
 			{
 				Graphics gg = e.Graphics;
 				gg.DrawImage(offScreenBmp, 0, 0);
-				gg.DrawRectangle(new Pen(Color.FromArgb(0, 65, 94)), 0, 0, Width - 1, Height - 1);
+				using (Pen pen = new Pen(Color.FromArgb(0, 65, 94)))
+					gg.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
 			}
 			catch (System.Runtime.InteropServices.ExternalException)
 			{
@@ -688,6 +695,10 @@ namespace Framework.UIComponent
                 {
                     components.Dispose();
                 }
+                tooltip.Dispose();
+                tooltipTimer.Dispose();
+                if (offScreenBmp != null)
+                    offScreenBmp.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -727,7 +738,8 @@ namespace Framework.UIComponent
 			tempIndex = pressedIndex;
 			pressedIndex = -1;
 			drawTab(g, tempIndex);
-			OnPaint(new PaintEventArgs(CreateGraphics(), ClientRectangle));
+			OnPaint(new PaintEventArgs(g, ClientRectangle));
+			g.Dispose();
 		}
 
 		//返回值為被該Point所包含的索引，大於等於零表示有內含，而非-1。
@@ -814,6 +826,7 @@ namespace Framework.UIComponent
 				hoveredIndex = tempIndex;
 				drawTab(g, tempIndex1);
 				drawTab(g, hoveredIndex);
+				g.Dispose();
                 
                 tooltipTimer.Start();   //This line will call "tooltipTimer_Tick" sub function.
 			}
@@ -835,6 +848,7 @@ namespace Framework.UIComponent
 							tempIndex;
 					drawTab(g, tempIndex1);
 					drawTab(g, hoveredIndex);
+					g.Dispose();
 				}
 			}
             else
@@ -882,6 +896,7 @@ namespace Framework.UIComponent
                         int tempIndex1 = hoveredIndex;
                         hoveredIndex = -1;
                         drawTab(g, tempIndex1);
+                        g.Dispose();
                     }
                     Focus();
                     return;
@@ -942,12 +957,16 @@ namespace Framework.UIComponent
 		/// </summary>
 		protected override void OnGotFocus(EventArgs e)
 		{
-			drawTab(CreateGraphics(), SelectedIndex);
+			using (Graphics g = CreateGraphics())
+				drawTab(g, SelectedIndex);
+			base.OnGotFocus(e);
 		}
 
 		protected override void OnLostFocus(EventArgs e)
 		{
-			drawTab(CreateGraphics(), SelectedIndex);
+			using (Graphics g = CreateGraphics())
+				drawTab(g, SelectedIndex);
+			base.OnLostFocus(e);
 		}
 		protected override void InitLayout()
 		{
@@ -1078,11 +1097,11 @@ namespace Framework.UIComponent
 			// Get the TabPage for the selected index.
             TabPage tabPage = tc.TabPages[tc.SelectedIndex];
 
+			// Announce the change to the TabPages property, so Undo saves the old value.
+			RaiseComponentChanging(TypeDescriptor.GetProperties(tc)["TabPages"]);
+
 			// Remove the tab, which removes it from the visible TabControl.
 			tc.Controls.Remove(tabPage);
-
-			// Announce the change to the TabPages property.
-			RaiseComponentChanging(TypeDescriptor.GetProperties(tc)["TabPages"]);
 
 			// Destroy the tab, which removes it from the undo system, and
 			// also releases all resources associated with the page.

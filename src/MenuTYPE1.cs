@@ -26,9 +26,13 @@ public class MenuTYPE1 : BaseMenu {
         maxWidth = this.Width;
         // The form opens at its Location rather than at a position Windows picks.
         this.StartPosition = FormStartPosition.Manual;  
-        // Attached after InitializeComponent, so designer text does not trigger it, but the text
+        // Set after InitializeComponent, so it overrides the designer's false: the title then
+        // takes the width of its text before the handler below reads it.
+        titleLabel.Sizable = true;
+        // Attached after InitializeComponent, so designer text does not trigger them, but the text
         // set next does.
         button.TextChanged += new EventHandler(button_TextChanged);
+        titleLabel.TextChanged += new EventHandler(titleLabel_TextChanged);
         
         titleLabel.Text = "Personal Secure Disk22222222222222222222222222222222222222";
         button.Text = "Open1111111111111";

@@ -70,9 +70,13 @@ public class MenuTYPE4 : BaseMenu {
     private void titleLabel_Click(object sender, EventArgs e) 
     {           
         titleLabel.Text = "111111111111111111111111111111111111111111111111222222222222222222222";
-        // Index 1 is the second entry added in the constructor.
-        TransparentLabel label1 = (TransparentLabel)listbox.Items[1];
-        label1.Text = "11111111111111111111111111";
+        // Index 1 is the second entry added in the constructor; after a first click the list is
+        // empty and there is none to rename.
+        if (listbox.Items.Count > 1)
+        {
+            TransparentLabel label1 = (TransparentLabel)listbox.Items[1];
+            label1.Text = "11111111111111111111111111";
+        }
         TransparentLabel label2 = new TransparentLabel("More more...");
         listbox.Items.Add(label2);
         listbox.Items.RemoveAt(0);

@@ -49,6 +49,8 @@ namespace Framework.UIComponent
                     unselectedImages = new Bitmap[4];
                 if (unselectedImages != null)
                 {
+                    foreach (Bitmap image in unselectedImages)
+                        if (image != null) image.Dispose();
                     // Only the Consumer skin uses the "1" image set; every other skin falls back
                     // to the default set.
                     if (Common.SkinStyle != Common.SkinEnum.Consumer)
@@ -146,8 +148,7 @@ namespace Framework.UIComponent
             // A parent is not attached yet while the constructor runs, so in practice the common
             // back color is used here.
             this.BackColor = this.Parent != null ? this.Parent.BackColor : Common.commonBackColor;
-            // Reading the property also seeds enabledTextColor, which OnPaint reads directly
-            // through the field.
+            // Reading the property also seeds enabledTextColor.
             this.ForeColor = EnabledTextColor;
         }
         #endregion
@@ -254,7 +255,7 @@ namespace Framework.UIComponent
                 g.DrawImage(radioBtnBmp, 0, (Height - radioBtnBmp.Height) / 2, radioBtnBmp.Width, radioBtnBmp.Height);
             }
             StringFormat stringFormat = Drawing.GetStringFormat(this.TextAlign);
-            SolidBrush testBrush = Enabled ? AllocatorSingleton.GetSolidBrush(enabledTextColor) : AllocatorSingleton.GetSolidBrush(Common.commonDisabledTextColor);
+            SolidBrush testBrush = Enabled ? AllocatorSingleton.GetSolidBrush(EnabledTextColor) : AllocatorSingleton.GetSolidBrush(Common.commonDisabledTextColor);
             // The text area starts after the image plus textOffset and fills the rest of the
             // width, e.g. 13+6 = 19 pixels from the left.
             g.DrawString(this.Text, this.Font, testBrush, new Rectangle(radioBtnBmp.Width + textOffset, 0, this.Width - radioBtnBmp.Width - textOffset, Height), stringFormat);

@@ -160,6 +160,7 @@ public class SearchBar : ProgressBar {
         }
         
         this.Invalidate();
+        base.OnSizeChanged(e);
     }
     
     /// <summary>
@@ -182,6 +183,7 @@ public class SearchBar : ProgressBar {
         g.DrawImage(searchBarImages[0], 0, 0);
         g.FillRectangle(tb, recForFillWithImage);
         g.DrawImage(searchBarImages[1], this.ClientRectangle.Width - searchBarImages[1].Width, 0);
+        tb.Dispose();
         
     }
     
@@ -224,6 +226,7 @@ public class SearchBar : ProgressBar {
         if (remainderValue != width)
         {//append remainder value 
             re = new Rectangle(0 + SearchBar.leftOffset - 1, y, width-remainderValue, height);       
+            tb.Dispose();
             tb = new TextureBrush(thumb, System.Drawing.Drawing2D.WrapMode.Tile);
             // Offsetting by remainderValue continues the texture from where the right-hand piece
             // was cut.

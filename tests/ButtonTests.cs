@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -46,6 +47,12 @@ namespace Framework.UIComponent.Tests
             Assert.Equal(Argb(ButtonRes.Button_DM), Face(button));
             Common.SkinStyle = Common.SkinEnum.Commercial;
             form.Close();
+
+            // Each read renders the slices anew and frees the ones it replaces.
+            PropertyInfo faceNormal = typeof(Button).GetProperty("FaceNormal", BindingFlags.NonPublic | BindingFlags.Static);
+            Bitmap slice = ((Bitmap[])faceNormal.GetValue(null, null))[1];
+            faceNormal.GetValue(null, null);
+            Assert.Throws<ArgumentException>(delegate { return slice.Width; });
         }
 
         [Fact]
@@ -86,6 +93,18 @@ namespace Framework.UIComponent.Tests
             Assert.True(Contains(bmp, hover));
             Assert.False(Contains(bmp, normal));
             Call(button, "OnMouseLeave", EventArgs.Empty);
+
+            // Widened after its text was set, the text still sits just left of the icon.
+            button.AutoResizeWithText = false;
+            button.Width = 300;
+            bmp = Paint(button);
+            int text = bmp.Width;
+            for (int x = 0; x < bmp.Width && text == bmp.Width; x++)
+                for (int y = 0; y < bmp.Height; y++)
+                    if (bmp.GetPixel(x, y).ToArgb() == Color.White.ToArgb())
+                        text = x;
+            Assert.InRange(text, 120, 150);
+
             button.Enabled = false;
             Assert.True(Contains(Paint(button), disabled));
             form.Close();

@@ -43,6 +43,11 @@ namespace Framework.UIComponent.Tests
             Assert.Equal(Color.FromArgb(119, 207, 247), item.BackColor);
             Call(item, "OnMouseLeave", EventArgs.Empty);
             Assert.Equal(Color.FromArgb(234, 234, 234), item.BackColor);
+            // An item chosen with the keys shows the hover colour too.
+            item.Select();
+            using (Graphics g = Graphics.FromImage(bmp))
+                menu.Renderer.DrawMenuItemBackground(new ToolStripItemRenderEventArgs(g, item));
+            Assert.Equal(Color.FromArgb(119, 207, 247).ToArgb(), bmp.GetPixel(item.ContentRectangle.X + 5, item.ContentRectangle.Y + 5).ToArgb());
 
             using (Graphics g = Graphics.FromImage(bmp))
             {

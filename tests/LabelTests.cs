@@ -47,7 +47,22 @@ namespace Framework.UIComponent.Tests
             // A text alignment level indents by whole icon slots, whatever the count.
             label.TextAlignmentLevel = Label.AlignmentLevel.Level2;
             Assert.InRange(TextStart(label), 44, 47);
+
+            // Text that does not fit ends at the right edge, where its ellipsis shows.
+            label.Text = "A text far too long for the two hundred pixels of this label";
+            label.EllipsisWord = true;
+            Paint(label);
+            Assert.Equal(label.ClientSize.Width, (int)((RectangleF)Field(label, "textRectF")).Right);
+
+            // The default MiddleLeft centres the icon in a taller label.
+            label.Height = 60;
+            bmp = Paint(label);
+            Assert.Equal(Icon.ToArgb(), bmp.GetPixel(3, 30).ToArgb());
+            Assert.NotEqual(Icon.ToArgb(), bmp.GetPixel(3, 8).ToArgb());
             form.Close();
+
+            // A missing second icon leaves the first one counted.
+            Assert.Equal(1, new Label("Text", Flat(Icon, 16), null).ImageCount);
         }
 
         [Fact]
@@ -63,7 +78,18 @@ namespace Framework.UIComponent.Tests
             Assert.True(Contains(Paint(label), Common.commercialEnabledTextColor));
             label.Enabled = false;
             Assert.True(Contains(Paint(label), Common.commonDisabledTextColor));
+            // A colour of the caller's own is kept.
+            label.Enabled = true;
+            label.EnabledTextColor = Color.FromArgb(200, 0, 100);
+            Assert.True(Contains(Paint(label), Color.FromArgb(200, 0, 100)));
             form.Close();
+
+            // Without a parent, a transparent label still draws its text.
+            Label loose = new Label("IIII");
+            loose.Font = label.Font;
+            loose.Size = label.Size;
+            loose.BackColor = Color.Transparent;
+            Assert.True(Contains(Paint(loose), Common.commercialEnabledTextColor));
         }
 
         [Fact]
@@ -85,7 +111,8 @@ namespace Framework.UIComponent.Tests
             Assert.Equal(textWidth + 1, label.Width);
             label.ImageCount = 2;
             label.RecalculateSize();
-            Assert.Equal(44 + textWidth + 1 + 38, label.Width);
+            // At Level0 the indent already holds the icons.
+            Assert.Equal(44 + textWidth + 1, label.Width);
             form.Close();
         }
 

@@ -42,15 +42,15 @@ namespace Framework.UIComponent.Tests
         }
 
         [Fact]
-        public void ReadyMenusOnlyWidenToFitTheirButtons()
+        public void ReadyMenusOnlyWidenToFitTheirButtonsAndTitle()
         {
             MenuTYPE1 menu1 = new MenuTYPE1();
             Button open = (Button)Field(menu1, "button");
-            // Its longer first caption widened it; the shorter one did not narrow it back.
+            // Its long title widened it; the shorter caption did not narrow it back.
             Assert.Equal("Open", open.Text);
-            Assert.True(menu1.Width > 202);
+            Assert.Equal(((Label)Field(menu1, "titleLabel")).Right + 15, menu1.Width);
             int width = menu1.Width;
-            open.Text = "A far longer caption for the button";
+            open.Text = "A far longer caption for the button, longer than the title of the menu";
             Assert.Equal(open.Right + 15, menu1.Width);
             open.Text = "Open";
             Assert.True(menu1.Width > width);
@@ -95,6 +95,9 @@ namespace Framework.UIComponent.Tests
             Call(title, "OnClick", EventArgs.Empty);
             Assert.Equal(0, list.Items.Count);
             Assert.StartsWith("1111", title.Text);
+            // A second click finds the list empty.
+            Call(title, "OnClick", EventArgs.Empty);
+            Assert.Equal(0, list.Items.Count);
             menu.Close();
         }
     }

@@ -92,6 +92,16 @@ namespace Framework.UIComponent.Tests
         }
 
         [Fact]
+        public void EscapeCancelsAYesNoCancelBox()
+        {
+            WhenDialogShows(delegate(object sender, EventArgs e)
+            {
+                Call(sender, "ProcessDialogKey", Keys.Escape);
+            });
+            Assert.Equal(DialogResult.Cancel, ShowIn("en-US", MessageBoxButtons.YesNoCancel));
+        }
+
+        [Fact]
         public void FallsBackToEnglishWithoutCaptionsForTheCulture()
         {
             ReadAndClick(0);

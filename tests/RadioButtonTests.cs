@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -37,6 +38,26 @@ namespace Framework.UIComponent.Tests
             Assert.Equal(Argb(RadioButtonRes.RadioButtonD), Mark(radio));
             radio.Checked = false;
             Assert.Equal(Argb(RadioButtonRes.UnRadioButtonD), Mark(radio));
+            form.Close();
+
+            // Each read renders the images anew and frees the ones it replaces.
+            PropertyInfo images = typeof(RadioButton).GetProperty("UnSelectedImages", BindingFlags.NonPublic | BindingFlags.Static);
+            Bitmap image = ((Bitmap[])images.GetValue(null, null))[0];
+            images.GetValue(null, null);
+            Assert.Throws<ArgumentException>(delegate { return image.Width; });
+        }
+
+        [Fact]
+        public void DrawsItsTextInTheSkinColourOnceTheColourIsReset()
+        {
+            Common.SkinStyle = Common.SkinEnum.Commercial;
+            RadioButton radio = new RadioButton();
+            radio.Text = "IIII";
+            radio.Font = new Font(radio.Font.FontFamily, 30, FontStyle.Bold);
+            radio.Size = new Size(200, 60);
+            radio.EnabledTextColor = Color.Empty;
+            Form form = Host(radio);
+            Assert.True(Contains(Paint(radio), Common.commercialEnabledTextColor));
             form.Close();
         }
 
