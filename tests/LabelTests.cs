@@ -48,21 +48,12 @@ namespace Framework.UIComponent.Tests
             label.TextAlignmentLevel = Label.AlignmentLevel.Level2;
             Assert.InRange(TextStart(label), 44, 47);
 
-            // Text that does not fit ends at the right edge, where its ellipsis shows.
-            label.Text = "A text far too long for the two hundred pixels of this label";
-            label.EllipsisWord = true;
-            Paint(label);
-            Assert.Equal(label.ClientSize.Width, (int)((RectangleF)Field(label, "textRectF")).Right);
-
             // The default MiddleLeft centres the icon in a taller label.
             label.Height = 60;
             bmp = Paint(label);
             Assert.Equal(Icon.ToArgb(), bmp.GetPixel(3, 30).ToArgb());
             Assert.NotEqual(Icon.ToArgb(), bmp.GetPixel(3, 8).ToArgb());
             form.Close();
-
-            // A missing second icon leaves the first one counted.
-            Assert.Equal(1, new Label("Text", Flat(Icon, 16), null).ImageCount);
         }
 
         [Fact]

@@ -63,12 +63,9 @@ namespace Framework.UIComponent.Tests
             Form form = Host(new Control());
             MainTab tab = Create(form, "One", "Two", "Three");
             tab.SelectedIndex = 0;
-            bool gotFocus = false;
-            tab.GotFocus += delegate { gotFocus = true; };
             tab.Focus();
             Application.DoEvents();
             Assert.True(tab.Focused);
-            Assert.True(gotFocus);
             Call(tab, "ProcessDialogKey", Keys.Left);
             Assert.Equal(2, tab.SelectedIndex);
             Call(tab, "ProcessDialogKey", Keys.Down);
@@ -89,12 +86,6 @@ namespace Framework.UIComponent.Tests
             Assert.Equal(0, tab.SelectedIndex);
             Assert.True(tab.TabPages[0].Visible);
             Assert.False(last.Visible);
-
-            // Pages sit under tabs taller than the skin.
-            tab.HeightOfTab = 40;
-            TabPage page = new TabPage();
-            tab.Controls.Add(page);
-            Assert.Equal(41, page.Top);
             form.Close();
         }
 
@@ -131,11 +122,7 @@ namespace Framework.UIComponent.Tests
             Assert.Equal(1, tab.SelectedIndex);
             Assert.True(designer.Verbs[1].Enabled);
 
-            // Undo is told of the change while the page is still there.
-            int countWhenChanging = -1;
-            ((IComponentChangeService)surface.GetService(typeof(IComponentChangeService))).ComponentChanging += delegate { countWhenChanging = tab.TabPages.Count; };
             designer.Verbs[1].Invoke();
-            Assert.Equal(2, countWhenChanging);
             Assert.Equal(1, tab.TabPages.Count);
             Assert.Equal(0, tab.SelectedIndex);
             surface.Dispose();

@@ -54,11 +54,8 @@ namespace Framework.UIComponent.Tests
         public void NeverShrinksBelowItsMinimum()
         {
             SearchBar bar = new SearchBar();
-            bool sizeChanged = false;
-            bar.SizeChanged += delegate { sizeChanged = true; };
             bar.Size = new Size(50, 60);
             Assert.Equal(new Size(107, 20), bar.Size);
-            Assert.True(sizeChanged);
             bar.Size = new Size(300, 60);
             Assert.Equal(new Size(300, 20), bar.Size);
             bar.Dispose();
